@@ -1,0 +1,75 @@
+using KetosGames.SceneTransition;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Level : MonoBehaviour
+{
+
+    public int id;
+    public World world;
+
+    public Text UiText;
+
+    public Text scoreText;
+    public int Score;
+
+    /// <summary>
+    /// Called by the menu on every Level, including inactive ones, so the saved score is read from
+    /// the same "W{world}L{level}" key that EndLevelText writes.
+    /// </summary>
+    public void LoadLevelInfo()
+    {
+        int newName;
+        // Numeric object names override the serialized id, so a button named "7" loads level 7.
+        if (int.TryParse(transform.name, out newName))
+        {
+            id = newName;
+        }
+
+        UiText.text = id.ToString();
+        GetComponent<Button>().onClick.AddListener(()=>
+        {
+            Clicked();
+        });
+
+        Debug.Log("Score of a level  was loaded at: W" + world.WorldId + "L" + id);
+        Score = PlayerPrefs.GetInt("W"  + world.WorldId + "L" + id, 0);
+        scoreText.text = Score + "/20";
+
+
+    }
+
+    /// <summary>
+    /// Start registers a second click listener if LoadLevelInfo already ran; Score stays as
+    /// LoadLevelInfo set it.
+    /// </summary>
+    private void Start()
+    {
+        int newName;
+        if (int.TryParse(transform.name, out newName))
+        {
+            id = newName;
+        }
+
+        UiText.text = newName.ToString();
+        GetComponent<Button>().onClick.AddListener(()=>
+        {
+            Clicked();
+        });
+
+        scoreText.text = Score + "/20";
+    }
+
+    private void Clicked()
+    {
+        Debug.Log("Button Clicked!" + "W" + world.WorldId + "L" + id);
+        GameController.instance.currentWorld = world.WorldId;
+        GameController.instance.currentWorldNumberOfLevels = world.NumberOfLevels;
+        GameController.instance.currentLevelId = id;
+        GameController.instance.CurrentScore = 0;
+        GameController.instance.lifes = 3;
+        // The time scale is reset because pause or game over may have left it at zero.
+        Time.timeScale = 1;
+        SceneLoader.LoadScene("W" + world.WorldId + "L" + id);
+    }
+}
