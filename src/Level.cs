@@ -40,8 +40,7 @@ public class Level : MonoBehaviour
     }
 
     /// <summary>
-    /// Start registers a second click listener if LoadLevelInfo already ran; Score stays as
-    /// LoadLevelInfo set it.
+    /// The click listener is added by LoadLevelInfo alone; Score stays as LoadLevelInfo set it.
     /// </summary>
     private void Start()
     {
@@ -51,11 +50,7 @@ public class Level : MonoBehaviour
             id = newName;
         }
 
-        UiText.text = newName.ToString();
-        GetComponent<Button>().onClick.AddListener(()=>
-        {
-            Clicked();
-        });
+        UiText.text = id.ToString();
 
         scoreText.text = Score + "/20";
     }
