@@ -30,13 +30,13 @@ public class SimpleShot : MonoBehaviour, IAttack
     }
 
     /// <summary>
-    /// The ray uses transform.right without the x-scale sign.
+    /// The ray goes the way the shooter faces, as the finder's does.
     /// </summary>
     public void CheckHitbox(float distance)
     {
         RaycastHit info;
 
-        if (Physics.Raycast(transform.position, transform.right, out info, distance)
+        if (Physics.Raycast(transform.position, Mathf.Sign(transform.localScale.x) * transform.right, out info, distance)
        && info.transform.tag == "Player")
         {
             Debug.Log("hited player!");

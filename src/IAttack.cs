@@ -1,0 +1,7 @@
+/// <summary>
+/// What an enemy does when its finder sees the player.
+/// </summary>
+public interface IAttack
+{
+    void PerformAttack();
+}
