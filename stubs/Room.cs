@@ -1,0 +1,20 @@
+// Plain stand-in for the game's room server, where two players meet for a ghost race: no network
+// is reached. Joining always succeeds at once; leaving lets the room go.
+using System;
+using UnityEngine;
+
+public class Room
+{
+    public int MaxPlayers { get; private set; }
+
+    public static void Join(int maxPlayers, Action<Room> onJoined)
+    {
+        Debug.Log("Joined a room for " + maxPlayers + " players");
+        onJoined(new Room { MaxPlayers = maxPlayers });
+    }
+
+    public void Leave()
+    {
+        Debug.Log("Left the room");
+    }
+}
