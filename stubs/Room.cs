@@ -5,12 +5,10 @@ using UnityEngine;
 
 public class Room
 {
-    public int MaxPlayers { get; private set; }
-
     public static void Join(int maxPlayers, Action<Room> onJoined)
     {
         Debug.Log("Joined a room for " + maxPlayers + " players");
-        onJoined(new Room { MaxPlayers = maxPlayers });
+        onJoined(new Room());
     }
 
     public void Leave()

@@ -113,7 +113,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out int v) ? v : defaultValue;
         public static void SetInt(string key, int value) => Values[key] = value;
-        public static void DeleteAll() => Values.Clear();
         public static void Save() => File.WriteAllLines(file, Values.Select(p => p.Key + "=" + p.Value));
     }
 

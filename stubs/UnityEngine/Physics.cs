@@ -60,8 +60,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public float mass = 1f;
-        public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass;
+        /// <summary>An impulse on a body of mass 1.</summary>
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force;
         public void AddRelativeForce(float x, float y, float z, ForceMode mode) => AddForce(transform.rotation * new Vector3(x, y, z), mode);
     }
 
