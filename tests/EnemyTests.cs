@@ -184,8 +184,8 @@ public class EnemyTests : GameTest
         var arrow = bullet.AddComponent<AIArrow>();
         arrow.speed = 10;
         arrow.rig = bullet.AddComponent<Rigidbody>();
-        arrow.shoter = bullet.transform;
         var tower = Make<AI_EnemyFinderArchTower>();
+        tower.transform.localScale = new Vector3(-2.5f, 1, 1);
         tower.bullet = bullet;
         tower.instPosition = Point(10, 5);
         Frames(1);
