@@ -39,8 +39,9 @@ public class RotateByButton : MonoBehaviour
         while (Moving)
         {
             Quaternion rot = platform.transform.rotation;
-            // Only an exact match of euler angles counts as arrival.
-            if (rot.eulerAngles != Rotations[IndexTarget])
+            // Only an exact match of euler angles counts as arrival; they come back normalised, so
+            // the target is normalised the same way.
+            if (rot.eulerAngles != Quaternion.Euler(Rotations[IndexTarget]).eulerAngles)
                 platform.transform.rotation = Quaternion.RotateTowards(Quaternion.Euler(platform.transform.rotation.eulerAngles), Quaternion.Euler(Rotations[IndexTarget]), speed * Time.deltaTime);
             else
             {

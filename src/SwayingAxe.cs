@@ -33,8 +33,9 @@ public class SwayingAxe : MonoBehaviour
         {
             if (canRotate[i])
                 toBeRotated[i].transform.rotation = Quaternion.RotateTowards(toBeRotated[i].transform.rotation, Quaternion.Euler(rotations[index].euler), rotations[index].Speed * Time.fixedDeltaTime);
-            // Arrival means the exact euler angles match.
-            if (toBeRotated[i].transform.rotation.eulerAngles == rotations[index].euler)
+            // Arrival means the exact euler angles match; they come back normalised, so the stop is
+            // normalised the same way.
+            if (toBeRotated[i].transform.rotation.eulerAngles == Quaternion.Euler(rotations[index].euler).eulerAngles)
             {
                 canRotate[i] = false;
                 // StartCoroutine runs up to its first yield at once, so the pause uses the

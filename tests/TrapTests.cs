@@ -51,19 +51,19 @@ public class TrapTests : GameTest
         axe.toBeRotated = new[] { blade };
         axe.rotations = new[]
         {
-            new SwayingStructure { euler = Vector3.zero, timeToWait = 0.1f, Speed = 90 },
+            new SwayingStructure { euler = new Vector3(0, 0, -45), timeToWait = 0.1f, Speed = 90 },
             new SwayingStructure { euler = new Vector3(0, 0, 45), timeToWait = 0.1f, Speed = 90 },
         };
         float top = 0;
         bool back = false;
 
-        for (int i = 0; i < 75; i++)
+        for (int i = 0; i < 120; i++)
         {
             Frames(1);
             float z = blade.transform.rotation.eulerAngles.z;
             z = z > 180 ? z - 360 : z;
             top = Math.Max(top, z);
-            back |= top > 44.99f && Math.Abs(z) < 0.01f;
+            back |= top > 44.99f && Math.Abs(z + 45) < 0.01f;
         }
 
         Assert.Equal(45, top, 2);
@@ -88,7 +88,7 @@ public class TrapTests : GameTest
     public void Rotate_and_scale_buttons_step_through_their_lists_and_turn_back_at_the_end()
     {
         var rotate = Make<RotateByButton>();
-        rotate.Rotations = new[] { new Vector3(0, 0, 90), new Vector3(0, 0, 180), new Vector3(0, 0, 270) };
+        rotate.Rotations = new[] { new Vector3(0, 0, 90), new Vector3(0, 0, 180), new Vector3(0, 0, -90) };
         rotate.speed = 180;
         var rotateButton = rotate.gameObject.AddComponent<Button>();
         rotateButton.onClick.AddListener(rotate.StartRotate);
