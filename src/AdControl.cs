@@ -162,7 +162,8 @@ public class AdControl : MonoBehaviour {
                 yield return new WaitForSeconds(8f);
             }
 
-            while (!interstitial_15.IsLoaded()) {
+            // A failed load is requested again on the next pass.
+            if (!interstitial_15.IsLoaded()) {
                 yield return new WaitForSeconds(1f);
             }
 
@@ -172,7 +173,7 @@ public class AdControl : MonoBehaviour {
                 yield return new WaitForSeconds(8f);
             }
 
-            while (!interstitial_1.IsLoaded()) {
+            if (!interstitial_1.IsLoaded()) {
                 yield return new WaitForSeconds(1f);
             }
 
@@ -181,7 +182,7 @@ public class AdControl : MonoBehaviour {
                 yield return new WaitForSeconds(8f);
             }
 
-            while (!interstitial.IsLoaded()) {
+            if (!interstitial.IsLoaded()) {
                 yield return new WaitForSeconds(1f);
             }
 

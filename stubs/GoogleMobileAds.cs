@@ -1,5 +1,6 @@
 // Plain stand-in for the Google Mobile Ads service: no ad is fetched or drawn. An ad loads when it
-// is asked to and can be shown once; a shown rewarded ad rewards, then closes.
+// is asked to and can be shown once; a shown rewarded ad rewards, then closes. While a test sets
+// InterstitialAd.Offline, interstitial loads fail, as with no network.
 using System;
 using UnityEngine;
 
@@ -17,8 +18,9 @@ namespace GoogleMobileAds.Api
     {
         readonly string adUnitId;
         bool loaded;
+        public static bool Offline;
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-        public void LoadAd(AdRequest request) => loaded = true;
+        public void LoadAd(AdRequest request) => loaded = !Offline;
         public bool IsLoaded() => loaded;
 
         public void Show()

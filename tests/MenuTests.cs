@@ -1,4 +1,5 @@
 using CnControls;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -255,7 +256,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Ads_timer_loads_three_interstitials_and_TryShowAd_shows_each_once_unless_paid()
+    public void Ads_timer_loads_three_interstitials_again_after_a_failed_load_and_TryShowAd_shows_each_once_unless_paid()
     {
         var controller = Boot();
         var ads = Make<AdControl>();
@@ -269,6 +270,13 @@ public class MenuTests : GameTest
         controller.paid = false;
         for (int i = 0; i < 4; i++) ads.TryShowAd();
         Assert.Equal(3, Logged("Interstitial ad shown"));
+
+        InterstitialAd.Offline = true;
+        Seconds(10);
+        InterstitialAd.Offline = false;
+        Seconds(40);
+        ads.TryShowAd();
+        Assert.Equal(4, Logged("Interstitial ad shown"));
     }
 
     [Fact]
