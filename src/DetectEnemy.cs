@@ -46,6 +46,8 @@ public class DetectEnemy : MonoBehaviour
     }
     void resetTrail()
     {
-        ghost.TrailSize = 0;
+        // A dash begun since then keeps its trail.
+        if (timeEnd <= Time.time)
+            ghost.TrailSize = 0;
     }
 }

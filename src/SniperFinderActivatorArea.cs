@@ -31,6 +31,7 @@ public class SniperFinderActivatorArea : MonoBehaviour
             // set.
             other.GetComponent<AI_EnemyFinderSniper>().finderActivatorArea = this;
             isSniperTouching = true;
+            StopCoroutine("fade");
             StartCoroutine("fade", 1);
         }
 
@@ -42,6 +43,7 @@ public class SniperFinderActivatorArea : MonoBehaviour
         {
             other.GetComponent<AI_EnemyFinderSniper>().finderActivatorArea = null;
             isSniperTouching = false;
+            StopCoroutine("fade");
             StartCoroutine("fade", 0.35f);
         }
     }
