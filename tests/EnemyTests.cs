@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9 to 11: patrolling and shooting enemies, the sniper and the tower, the dash.</summary>
+/// <summary>Patrolling and shooting enemies, the sniper and the tower, the dash.</summary>
 public class EnemyTests : GameTest
 {
     /// <summary>An enemy that patrols from -2 to 2, looks 4 ahead and shoots.</summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 8: boot, menus, sound, levels, lives, ads and links.</summary>
+/// <summary>Boot, menus, sound, levels, lives, ads and links.</summary>
 public class MenuTests : GameTest
 {
     MainMenu menu;

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 15: the ghost race, from the main menu's multiplayer button.</summary>
+/// <summary>The ghost race, from the main menu's multiplayer button.</summary>
 public class MultiplayerTests : GameTest
 {
     MultiplayerController race;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 12, 16 and 17: the ability modules, the jump button fill and the rain toggle.</summary>
+/// <summary>The ability modules, the jump button fill and the rain toggle.</summary>
 public class PlayerTests : GameTest
 {
     static GameObject Character(float x, float y)

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 13 and 14: traps, moving platforms and the polygon mesh.</summary>
+/// <summary>Traps, moving platforms and the polygon mesh.</summary>
 public class TrapTests : GameTest
 {
     static GameObject Walker(float x)
