@@ -17,15 +17,15 @@ public class AdControl : MonoBehaviour {
         StartCoroutine("adsTimer");
 
         rew = RewardBasedVideoAd.Instance;
-        this.rew.OnAdFailedToLoad += new System.EventHandler<GoogleMobileAds.Api.AdFailedToLoadEventArgs>(Rew_OnAdFailedToLoad);
-        this.rew.OnAdClosed += new System.EventHandler<System.EventArgs>( Rew_OnAdClosed);
-        this.rew.OnAdRewarded += new System.EventHandler<GoogleMobileAds.Api.Reward>(Rew_OnAdRewarded);
+        rew.OnAdFailedToLoad += Rew_OnAdFailedToLoad;
+        rew.OnAdClosed += Rew_OnAdClosed;
+        rew.OnAdRewarded += Rew_OnAdRewarded;
 
         RequestRewarded();
 
     }
 
-    private void Rew_OnAdRewarded(object sender, GoogleMobileAds.Api.Reward e)
+    private void Rew_OnAdRewarded(object sender, Reward e)
     {
         FindObjectOfType<GameOverCanvas>().DoRevive();
     }
@@ -35,7 +35,7 @@ public class AdControl : MonoBehaviour {
         RequestRewarded();
     }
 
-    private void Rew_OnAdFailedToLoad(object sender, GoogleMobileAds.Api.AdFailedToLoadEventArgs e)
+    private void Rew_OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
     {
         RequestRewarded();
     }
