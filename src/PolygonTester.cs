@@ -49,15 +49,15 @@ public class PolygonTester : MonoBehaviour {
         msh.RecalculateBounds();
         mesh = msh;
 
-        MeshRenderer r = gameObject.AddComponent(typeof(MeshRenderer)) as MeshRenderer;
-        MeshFilter f = gameObject.AddComponent(typeof(MeshFilter)) as MeshFilter;
+        MeshRenderer r = gameObject.AddComponent<MeshRenderer>();
+        MeshFilter f = gameObject.AddComponent<MeshFilter>();
 
         f.mesh = msh;
         r.material = material;
 
         if (addCollider){
 
-            MeshCollider mc = gameObject.AddComponent(typeof(MeshCollider)) as MeshCollider;
+            MeshCollider mc = gameObject.AddComponent<MeshCollider>();
             // The collider shares the same mesh instance as the renderer.
             mc.sharedMesh = mesh;
             
