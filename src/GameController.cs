@@ -44,7 +44,7 @@ public class GameController : MonoBehaviour
 
 
         //load/set the sound configuration
-        Sound = PlayerPrefs.GetInt("Sound", 1) == 1 ? true : false;
+        Sound = PlayerPrefs.GetInt("Sound", 1) == 1;
         // The crouch button is registered once, here, before the first menu loads.
         SceneManager.LoadScene("MainMenu");
     }

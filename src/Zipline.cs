@@ -20,8 +20,7 @@ public class Zipline : MonoBehaviour
         // dir becomes a unit vector from start to end. Riders move along it at speedStep per
         // second.
         dir = end.position - start.position;
-        float tempDist = dir.magnitude;
-        dir = dir / tempDist;
+        dir = dir / dir.magnitude;
         collider = GetComponent<Collider>();
     }
 }
