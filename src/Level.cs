@@ -19,11 +19,11 @@ public class Level : MonoBehaviour
     /// </summary>
     public void LoadLevelInfo()
     {
-        int newName;
+        int idFromName;
         // Numeric object names override the serialized id, so a button named "7" loads level 7.
-        if (int.TryParse(transform.name, out newName))
+        if (int.TryParse(transform.name, out idFromName))
         {
-            id = newName;
+            id = idFromName;
         }
 
         UiText.text = id.ToString();
@@ -44,10 +44,10 @@ public class Level : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        int newName;
-        if (int.TryParse(transform.name, out newName))
+        int idFromName;
+        if (int.TryParse(transform.name, out idFromName))
         {
-            id = newName;
+            id = idFromName;
         }
 
         UiText.text = id.ToString();

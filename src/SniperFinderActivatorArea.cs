@@ -16,7 +16,7 @@ public class SniperFinderActivatorArea : MonoBehaviour
 
     Material originalMaterial;
 
-    Color _mat;
+    Color _color;
 
     private void Start()
     {
@@ -54,13 +54,13 @@ public class SniperFinderActivatorArea : MonoBehaviour
 
         do
         {
-            _mat = fieldOfView.color;
+            _color = fieldOfView.color;
 
             // Fading to 0.35 runs at alphaOffset per second, and other targets run six times
             // faster. For example, with alphaOffset 0.5, going from 1 to 0.35 takes 1.3 s, while
             // going from 0.35 to 1 takes about 0.22 s.
-            float a = Mathf.MoveTowards(_mat.a, target, ((target == 0.35f) ? alphaOffset : alphaOffset * 6) * Time.deltaTime);
-            fieldOfView.color = new Color(_mat.r, _mat.g, _mat.b, a);
+            float a = Mathf.MoveTowards(_color.a, target, ((target == 0.35f) ? alphaOffset : alphaOffset * 6) * Time.deltaTime);
+            fieldOfView.color = new Color(_color.r, _color.g, _color.b, a);
             yield return null;
         }
         while (fieldOfView.color.a != target);
